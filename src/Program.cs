@@ -263,7 +263,7 @@ namespace mamarechnung
             string destination = readtext[0];
             // The month folder name must match the names made by foldercreate exactly, for example
             // "03 March".
-            destination = destination + "\\" + monthword;
+            destination = destination + Path.DirectorySeparatorChar + monthword;
             string selection = readtext[1];
             String[] files = Directory.GetFiles(selection);
             int movecount = files.Length;
@@ -275,7 +275,7 @@ namespace mamarechnung
                 // folder.txt must be the final segment of the selection path. If that segment is
                 // absent, LastIndexOf gives -1 and startindex becomes Length + 1; with "Inbox"
                 // that is 6, so the first six characters of the full path are cut off instead.
-                int startindex = file.LastIndexOf("\\"+ selectsubname +"\\") + selectsubname.Length + 2;
+                int startindex = file.LastIndexOf(Path.DirectorySeparatorChar+ selectsubname +Path.DirectorySeparatorChar) + selectsubname.Length + 2;
                 int filenamelength = file.Length - startindex;
 
                 String filename = file.Substring(startindex, filenamelength);
@@ -287,7 +287,7 @@ namespace mamarechnung
                     // File.Copy without overwrite throws when the target already exists, so
                     // running this twice for the same month stops at the first file already
                     // copied. The inbox keeps its files, since nothing is deleted.
-                    File.Copy(file, destination + "\\" + filename);
+                    File.Copy(file, destination + Path.DirectorySeparatorChar + filename);
                     moveid++;
                     Console.WriteLine(filename + " was moved . . . " + moveid + "/" + movecount);
                 }
@@ -320,7 +320,7 @@ namespace mamarechnung
             string[] readtext = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + "folder.txt");
             string selectsubname = readtext[2];
             string destination = readtext[0];
-            destination = destination + "\\" + monthword;
+            destination = destination + Path.DirectorySeparatorChar + monthword;
             string selection = readtext[1];
             String[] files = Directory.GetFiles(selection);
             int movecount = files.Length;
@@ -331,7 +331,7 @@ namespace mamarechnung
                 // The name starts after the last "\<selectsubname>\" in the path; the "+ 2" skips
                 // the two backslashes. For "C:\Bills\Inbox\a.pdf" with "Inbox", startindex is 8 +
                 // 5 + 2 = 15 and the name is "a.pdf".
-                int startindex = file.LastIndexOf("\\" + selectsubname + "\\") + selectsubname.Length + 2;
+                int startindex = file.LastIndexOf(Path.DirectorySeparatorChar + selectsubname + Path.DirectorySeparatorChar) + selectsubname.Length + 2;
                 int filenamelength = file.Length - startindex;
 
                 String filename = file.Substring(startindex, filenamelength);
@@ -343,7 +343,7 @@ namespace mamarechnung
                     // File.Copy without overwrite throws if the file already exists in the month
                     // folder, and it also throws if that folder is absent, so option 4 has to be
                     // run first. The source file stays in the inbox.
-                    File.Copy(file, destination + "\\" + filename);
+                    File.Copy(file, destination + Path.DirectorySeparatorChar + filename);
                     moveid++;
                     Console.WriteLine(filename + " was moved . . . " + moveid + "/" + movecount);
                 }
@@ -508,10 +508,10 @@ namespace mamarechnung
                 // The first existing folder jumps back to the menu, so the months after it are
                 // only created if that nested menu returns and the loop goes on. An existing "01
                 // January" therefore hides missing later months.
-                if (!Directory.Exists(destinationpath + "\\" + name))
+                if (!Directory.Exists(destinationpath + Path.DirectorySeparatorChar + name))
                 {
                     // CreateDirectory also creates a missing archive root.
-                    Directory.CreateDirectory(destinationpath + "\\" + name);
+                    Directory.CreateDirectory(destinationpath + Path.DirectorySeparatorChar + name);
                     Console.WriteLine("Creating Folder for: " + name);
                 }
                 else

@@ -18,9 +18,20 @@ namespace mamarechnung.Tests
         private readonly StringBuilder output = new StringBuilder();
         private int seen = 0;
 
+        /// <summary>
+        /// With no lines given, folder.txt names the archive Bills in Dir and its inbox Bills/Inbox,
+        /// which holds two bills, a.pdf and b.pdf.
+        /// </summary>
         public ProgramRun(params string[] folderLines)
         {
             Directory.CreateDirectory(Dir);
+            if (folderLines.Length == 0)
+            {
+                folderLines = new[] { Archive, Inbox, "Inbox" };
+                Directory.CreateDirectory(Inbox);
+                File.WriteAllText(Path.Combine(Inbox, "a.pdf"), "bill a");
+                File.WriteAllText(Path.Combine(Inbox, "b.pdf"), "bill b");
+            }
             foreach (string name in new[] { "mamarechnung.dll", "mamarechnung.runtimeconfig.json", "mamarechnung.deps.json" })
             {
                 File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(Dir, name));
@@ -36,6 +47,10 @@ namespace mamarechnung.Tests
         }
 
         public string FolderTxt => Path.Combine(Dir, "folder.txt");
+
+        public string Archive => Path.Combine(Dir, "Bills");
+
+        public string Inbox => Path.Combine(Archive, "Inbox");
 
         private void Read()
         {

@@ -1,4 +1,7 @@
+using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace mamarechnung.Tests
@@ -52,6 +55,77 @@ namespace mamarechnung.Tests
                 run.WaitFor("Readfile: " + run.FolderTxt);
                 run.WaitFor("Selection Folderpath: /srv/Post/Inbox");
                 run.WaitFor("Destination Folderpath: /srv/Archive");
+            }
+        }
+
+        [Fact]
+        public void ChoiceFourCreatesTheTwelveMonthFoldersUnderTheArchive()
+        {
+            using (var run = new ProgramRun())
+            {
+                run.WaitFor(Menu);
+                run.Type("4\n");
+                run.WaitFor("Creating Folder for: 12 December");
+                for (int month = 1; month <= 12; month++)
+                {
+                    Assert.True(Directory.Exists(Path.Combine(run.Archive, MonthFolder(month))), MonthFolder(month));
+                }
+                run.Type(" ");
+                run.WaitFor(Menu);
+                run.Type("4\n");
+                run.WaitFor("Folder already exists");
+            }
+        }
+
+        [Fact]
+        public void ChoiceOneCopiesTheInboxIntoTheCurrentMonth()
+        {
+            using (var run = new ProgramRun())
+            {
+                string folder = Path.Combine(run.Archive, MonthFolder(DateTime.Now.Month));
+                Directory.CreateDirectory(folder);
+                run.WaitFor(Menu);
+                run.Type("1\n");
+                run.WaitFor("Items moved: 2");
+                AssertFiled(run, folder);
+            }
+        }
+
+        [Fact]
+        public void ChoiceTwoCopiesTheInboxIntoThePickedMonthAndZeroGoesBack()
+        {
+            using (var run = new ProgramRun())
+            {
+                int month = DateTime.Now.Month % 12 + 1;
+                string folder = Path.Combine(run.Archive, MonthFolder(month));
+                Directory.CreateDirectory(folder);
+                run.WaitFor(Menu);
+                run.Type("2\n");
+                run.WaitFor("[0] Go Back to Menu");
+                run.Type("0\n");
+                run.WaitFor(Menu);
+                run.Type("2\n");
+                run.WaitFor("[0] Go Back to Menu");
+                run.Type(month + "\n");
+                run.WaitFor("Items moved: 2");
+                AssertFiled(run, folder);
+            }
+        }
+
+        /// <summary>The month folder's name as the program names it, e.g. "03 March".</summary>
+        private static string MonthFolder(int month)
+        {
+            return month.ToString("00") + " " + DateTimeFormatInfo.InvariantInfo.GetMonthName(month);
+        }
+
+        /// <summary>Both bills stand in folder, names and contents kept, and still in the inbox.</summary>
+        private static void AssertFiled(ProgramRun run, string folder)
+        {
+            foreach (string dir in new[] { folder, run.Inbox })
+            {
+                Assert.Equal(new[] { "a.pdf", "b.pdf" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(name => name));
+                Assert.Equal("bill a", File.ReadAllText(Path.Combine(dir, "a.pdf")));
+                Assert.Equal("bill b", File.ReadAllText(Path.Combine(dir, "b.pdf")));
             }
         }
     }
