@@ -167,15 +167,15 @@ namespace mamarechnung
 
             try
             {
-                // On bad input the handler runs dateinwords(), which files into the current month
-                // instead of asking again. The message is wiped at once by Console.Clear.
+                // On bad input the handler shows the month list again. The message is wiped at
+                // once by Console.Clear.
                 slectmonth = Convert.ToInt32(Console.ReadLine());
             }
             catch (Exception exp)
             {
                 Console.WriteLine(exp.Message);
                 Console.Clear();
-                dateinwords();
+                dateinWordsChose();
             }
             string monthword = "";
 

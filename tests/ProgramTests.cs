@@ -112,6 +112,28 @@ namespace mamarechnung.Tests
             }
         }
 
+        [Fact]
+        public void ChoiceTwoAsksAgainAfterAnEmptyLine()
+        {
+            using (var run = new ProgramRun())
+            {
+                string current = Path.Combine(run.Archive, MonthFolder(DateTime.Now.Month));
+                int month = DateTime.Now.Month % 12 + 1;
+                string folder = Path.Combine(run.Archive, MonthFolder(month));
+                Directory.CreateDirectory(current);
+                Directory.CreateDirectory(folder);
+                run.WaitFor(Menu);
+                run.Type("2\n");
+                run.WaitFor("Months to move items to");
+                run.Type("\n");
+                run.WaitFor("Months to move items to");
+                run.Type(month + "\n");
+                run.WaitFor("Items moved: 2");
+                AssertFiled(run, folder);
+                Assert.Empty(Directory.GetFiles(current));
+            }
+        }
+
         /// <summary>The month folder's name as the program names it, e.g. "03 March".</summary>
         private static string MonthFolder(int month)
         {
