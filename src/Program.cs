@@ -167,13 +167,14 @@ namespace mamarechnung
 
             try
             {
-                // On bad input the handler shows the month list again. The message is wiped at
-                // once by Console.Clear.
+                // On bad input the handler shows the message until a key is pressed, then the
+                // month list again.
                 slectmonth = Convert.ToInt32(Console.ReadLine());
             }
             catch (Exception exp)
             {
                 Console.WriteLine(exp.Message);
+                Console.ReadKey();
                 Console.Clear();
                 dateinWordsChose();
             }
@@ -271,11 +272,8 @@ namespace mamarechnung
             
             foreach (string file in files)
             {
-                // The name starts after the last "\<selectsubname>\" in the path, so line 2 of
-                // folder.txt must be the final segment of the selection path. If that segment is
-                // absent, LastIndexOf gives -1 and startindex becomes Length + 1; with "Inbox"
-                // that is 6, so the first six characters of the full path are cut off instead.
-                int startindex = file.LastIndexOf(Path.DirectorySeparatorChar+ selectsubname +Path.DirectorySeparatorChar) + selectsubname.Length + 2;
+                // The name starts after the last separator in the path.
+                int startindex = file.LastIndexOf(Path.DirectorySeparatorChar) + 1;
                 int filenamelength = file.Length - startindex;
 
                 String filename = file.Substring(startindex, filenamelength);
@@ -285,8 +283,8 @@ namespace mamarechnung
                 try
                 {
                     // File.Copy without overwrite throws when the target already exists, so
-                    // running this twice for the same month stops at the first file already
-                    // copied. The inbox keeps its files, since nothing is deleted.
+                    // running this twice for the same month reports each file already copied and
+                    // goes on. The inbox keeps its files, since nothing is deleted.
                     File.Copy(file, destination + Path.DirectorySeparatorChar + filename);
                     moveid++;
                     Console.WriteLine(filename + " was moved . . . " + moveid + "/" + movecount);
@@ -295,17 +293,10 @@ namespace mamarechnung
                 {
                     Console.WriteLine(exp.Message);
                     Console.ReadKey();
-                    Console.Clear();
-                    // After the error this calls menue() again instead of returning. If the user
-                    // later leaves that menu, control comes back here and the loop goes on with
-                    // the next file.
-                    menue();
                 }
             }
             Console.WriteLine();
-            // This prints the number of files found, not the number copied. If a copy fails and
-            // control returns here, the count is higher than moveid.
-            Console.WriteLine("Items moved: " + movecount);
+            Console.WriteLine("Items moved: " + moveid);
             movecount = 0;
             moveid = 0;
             Console.WriteLine();
@@ -328,10 +319,9 @@ namespace mamarechnung
 
             foreach (string file in files)
             {
-                // The name starts after the last "\<selectsubname>\" in the path; the "+ 2" skips
-                // the two backslashes. For "C:\Bills\Inbox\a.pdf" with "Inbox", startindex is 8 +
-                // 5 + 2 = 15 and the name is "a.pdf".
-                int startindex = file.LastIndexOf(Path.DirectorySeparatorChar + selectsubname + Path.DirectorySeparatorChar) + selectsubname.Length + 2;
+                // The name starts after the last separator in the path. For "/home/me/Inbox/a.pdf"
+                // startindex is 14 + 1 = 15 and the name is "a.pdf".
+                int startindex = file.LastIndexOf(Path.DirectorySeparatorChar) + 1;
                 int filenamelength = file.Length - startindex;
 
                 String filename = file.Substring(startindex, filenamelength);
@@ -351,12 +341,10 @@ namespace mamarechnung
                 {
                     Console.WriteLine(exp.Message);
                     Console.ReadKey();
-                    Console.Clear();
-                    menue();
                 }
             }
             Console.WriteLine();
-            Console.WriteLine("Items moved: " + movecount);
+            Console.WriteLine("Items moved: " + moveid);
             movecount = 0;
             moveid = 0;
             Console.WriteLine();

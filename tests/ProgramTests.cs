@@ -78,27 +78,31 @@ namespace mamarechnung.Tests
         }
 
         [Fact]
-        public void ChoiceOneCopiesTheInboxIntoTheCurrentMonth()
+        public void ChoiceOneCopiesTheInboxIntoTheCurrentMonthPastABillAlreadyFiled()
         {
             using (var run = new ProgramRun())
             {
                 string folder = Path.Combine(run.Archive, MonthFolder(DateTime.Now.Month));
                 Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, "a.pdf"), "bill a");
                 run.WaitFor(Menu);
                 run.Type("1\n");
-                run.WaitFor("Items moved: 2");
+                run.WaitFor("a.pdf' already exists");
+                run.Type(" ");
+                run.WaitFor("Items moved: 1");
                 AssertFiled(run, folder);
             }
         }
 
         [Fact]
-        public void ChoiceTwoCopiesTheInboxIntoThePickedMonthAndZeroGoesBack()
+        public void ChoiceTwoCopiesTheInboxIntoThePickedMonthPastABillAlreadyFiledAndZeroGoesBack()
         {
             using (var run = new ProgramRun())
             {
                 int month = DateTime.Now.Month % 12 + 1;
                 string folder = Path.Combine(run.Archive, MonthFolder(month));
                 Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, "a.pdf"), "bill a");
                 run.WaitFor(Menu);
                 run.Type("2\n");
                 run.WaitFor("[0] Go Back to Menu");
@@ -107,13 +111,15 @@ namespace mamarechnung.Tests
                 run.Type("2\n");
                 run.WaitFor("[0] Go Back to Menu");
                 run.Type(month + "\n");
-                run.WaitFor("Items moved: 2");
+                run.WaitFor("a.pdf' already exists");
+                run.Type(" ");
+                run.WaitFor("Items moved: 1");
                 AssertFiled(run, folder);
             }
         }
 
         [Fact]
-        public void ChoiceTwoAsksAgainAfterAnEmptyLine()
+        public void ChoiceTwoShowsTheErrorUntilAKeyAndAsksAgainAfterAnEmptyLine()
         {
             using (var run = new ProgramRun())
             {
@@ -126,6 +132,8 @@ namespace mamarechnung.Tests
                 run.Type("2\n");
                 run.WaitFor("Months to move items to");
                 run.Type("\n");
+                run.WaitFor("not in a correct format");
+                run.Type("x");
                 run.WaitFor("Months to move items to");
                 run.Type(month + "\n");
                 run.WaitFor("Items moved: 2");
