@@ -256,11 +256,10 @@ namespace mamarechnung
 
         private static void billmovenow(string monthword)
         {
-            // folder.txt next to the executable must hold at least three lines: [0] archive root,
-            // [1] inbox path, [2] last folder name of the inbox path. With fewer lines the
-            // indexing throws.
+            // folder.txt next to the executable holds three lines: [0] archive root, [1] inbox
+            // path, [2] last folder name of the inbox path. Filing reads the first two; with fewer
+            // lines the indexing throws.
             string[] readtext = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + "folder.txt");
-            string selectsubname = readtext[2];
             string destination = readtext[0];
             // The month folder name must match the names made by foldercreate exactly, for example
             // "03 March".
@@ -309,7 +308,6 @@ namespace mamarechnung
         private static void billmovechose(string monthword)
         {
             string[] readtext = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + "folder.txt");
-            string selectsubname = readtext[2];
             string destination = readtext[0];
             destination = destination + Path.DirectorySeparatorChar + monthword;
             string selection = readtext[1];
