@@ -19,10 +19,8 @@ namespace mamarechnung
             int select = 0;
             // These format strings follow the current culture, so the month name shown in the menu
             // can differ from the English folder names.
-            string numbertext = DateTime.Now.ToString("MM");
             string montext = DateTime.Now.ToString("MMMM");
-            DateTime dt = DateTime.Now;
-            Console.WriteLine(dt.ToString());
+            Console.WriteLine(DateTime.Now.ToString());
             Console.WriteLine("BillManager 0.1");
             Console.WriteLine();
             Console.WriteLine("Please chose what to do. . .");
