@@ -380,7 +380,7 @@ namespace mamarechnung
                     Console.WriteLine("Please put in the path of the destination Folder");
                     try
                     {
-                        readtext[0] = Convert.ToString(Console.ReadLine());
+                        readtext[0] = Console.ReadLine();
                     }
                     catch (Exception exp)
                     {
@@ -396,7 +396,7 @@ namespace mamarechnung
                     Console.WriteLine("Please put in the path of the selection Folder");
                     try
                     {
-                        readtext[1] = Convert.ToString(Console.ReadLine());
+                        readtext[1] = Console.ReadLine();
                     }
                     catch (Exception exp)
                     {
@@ -412,7 +412,7 @@ namespace mamarechnung
                     Console.WriteLine("Please put in the Name of the selection Folder");
                     try
                     {
-                        readtext[2] = Convert.ToString(Console.ReadLine());
+                        readtext[2] = Console.ReadLine();
                     }
                     catch (Exception exp)
                     {
