@@ -353,8 +353,8 @@ namespace mamarechnung
         private static void selsel ()
         {
             Console.Clear();
-            // The whole file is read, one line is changed, and all lines are written back at line
-            // 410, so the other lines stay the same. With fewer than three lines, the matching
+            // The whole file is read, one line is changed, and all lines are written back at the
+            // end, so the other lines stay the same. With fewer than three lines, the matching
             // index throws.
             string [] readtext = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + "folder.txt");
             int move = 0;
@@ -429,7 +429,7 @@ namespace mamarechnung
                     Console.ReadKey();
                     Console.Clear();
                     // When the nested selsel() returns, this frame still writes its own unchanged
-                    // copy of the file at line 410.
+                    // copy of the file.
                     selsel();
                     break;
             }
